@@ -9,7 +9,7 @@ using System.Xml;
 
 namespace XadesNetLib.XmlDsig.Operations.Signers
 {
-    internal class XmlDsigXpathSignOperation : XmlDsigSignOperation
+    public class XmlDsigXpathSignOperation : XmlDsigSignOperation
     {
         protected override void CreateAndAddReferenceTo(SignedXml signedXml, XmlDocument document, string inputPath, string xpathToNodeToSign)
         {
