@@ -21,19 +21,16 @@ namespace XadesNetLib.Tests
             var key = RSA.Create();
             var document = new XmlDsigXpathSignOperation().Sign(path, key, "a", "store");
 
-            bool IsValid()
-            {
-                var signedXml = new SignedXml(document);
-                signedXml.SafeCanonicalizationMethods.Add(SignedXml.XmlDsigXPathTransformUrl);
-                signedXml.LoadXml((XmlElement)document.SelectSingleNode("//store/*"));
-                return signedXml.CheckSignature(key);
-            }
+            var signedXml = new SignedXml(document);
+            signedXml.SafeCanonicalizationMethods.Add(SignedXml.XmlDsigXPathTransformUrl);
+            signedXml.LoadXml((XmlElement)document.SelectSingleNode("//store/*"));
 
-            Assert.True(IsValid());
+            Assert.True(signedXml.CheckSignature(key));
             document.SelectSingleNode("//b").InnerText = "3";
-            Assert.True(IsValid());
+            Assert.True(signedXml.CheckSignature(key));
             document.SelectSingleNode("//a").InnerText = "3";
-            Assert.False(IsValid());
+            Assert.False(signedXml.CheckSignature(key));
+            Assert.ThrowsAny<System.Exception>(() => new XmlDsigXpathSignOperation().Sign(path, key, "a", "c"));
         }
     }
 }

@@ -36,9 +36,9 @@ namespace XadesNetLib.XmlDsig.Operations.Signers
         {
             var targetNode = inputXml.GetElementsByTagName(nodeStoreSignatureTag).Item(0);
 
-            if (targetNode != null)
-                targetNode.AppendChild(inputXml.ImportNode(signatureXml, true));
-
+            if (targetNode == null)
+                throw new InvalidParameterException("Signature store tag not found");
+            targetNode.AppendChild(inputXml.ImportNode(signatureXml, true));
 
             return inputXml;
         }
