@@ -23,8 +23,7 @@ namespace XadesNetLib.XmlDsig.Operations.Signers
 
             var reference = new Reference("");
 
-            string xpath;
-            xpath = "ancestor-or-self::" + xpathToNodeToSign;
+            var xpath = "ancestor-or-self::" + xpathToNodeToSign;
 
             reference.AddTransform(CreateXPathTransform(xpath));
             reference.AddTransform(new XmlDsigEnvelopedSignatureTransform());
