@@ -51,10 +51,10 @@ namespace XadesNetLib.XmlDsig.Operations.Signers
             // Set the XPath expression.
             xPathElem.InnerText = xpath;
             // Create a new XmlDsigXPathTransform and pass it the XML.
-            var t = new XmlDsigXPathTransform();
-            t.LoadInnerXml(xPathElem.SelectNodes("."));
+            var transform = new XmlDsigXPathTransform();
+            transform.LoadInnerXml(xPathElem.SelectNodes("."));
 
-            return t;
+            return transform;
         }
     }
 }
